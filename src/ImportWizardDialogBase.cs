@@ -524,7 +524,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 
 		public async override System.Threading.Tasks.Task RunFinishAsync(Control c)
 		{
-			this.OnControlClicked(c);
+			await this.OnControlClickedAsync(c);
 		}
 
 		public override void UpdateUI(Control c)
@@ -608,8 +608,6 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 				importerController.TempFolder = TempFolder;
 				importerController.TempTargetFolder = mWorkingProject.BaseUrl;
 				importerController.RealTargetFolder = pFolderLoc;
-
-				importerController.SourceFiles = mSourceFiles;
 			}
 			else
 			{
@@ -629,6 +627,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 				importerController.RealTargetFolder = mWorkingProject.BaseUrl;
 			}
 
+			importerController.SourceFiles = mSourceFiles;
 			importerController.Project = mWorkingProject;
 			return true;
 		}

@@ -2,7 +2,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 {
     using TELTATRO.AppKit;
 
-    public abstract class SharedStrings
+    public abstract class SharedStrings : TELTATRO.AppKit.SharedStrings
     {
 		/// <summary>
 		/// Localized labels used by other dialogs in this kit.
