@@ -121,10 +121,11 @@ namespace TELTATRO.CoreKit
 
         public IUrl AddFolder(string name) { Url u = new Url(this); u.AppendFolder(name); return u; }
         public IUrl AddFile(string name) { Url u = new Url(this); u.AppendFile(name); return u; }
+        /// <summary>This url is taken as a folder, whether or not it ends with a separator.</summary>
         public void AppendFolder(string name) { AppendFile(name); mPath += Sep; }
         public void AppendFile(string name)
         {
-            mPath = ToFolderPath() + Normalize(name).Trim(Sep);
+            mPath = (mPath.Length == 0 ? string.Empty : mPath.TrimEnd(Sep) + Sep) + Normalize(name).Trim(Sep);
         }
         public IUrl ToFolder() { return new Url(ToFolderPath()); }
         public Url ToUrl() { return this; }

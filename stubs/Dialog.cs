@@ -317,8 +317,9 @@ namespace TELTATRO.AppKit
         #region progress and output
         void IExecTarget.Write(string text, LogEntry exception)
         {
-            if (OutputControl == null) return;
-            if (exception != null) OutputControl.WriteException(exception);
+            // A dialog without an output control logs to the console, in place of the host's output window.
+            if (OutputControl == null) Console.Error.WriteLine(text);
+            else if (exception != null) OutputControl.WriteException(exception);
             else OutputControl.WriteLine(text);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,31 +21,46 @@ namespace ImportKit.Tests
     {
         public static readonly List<string> Messages = new List<string>();
 
-        /// <summary>Runs body on a new UI thread, with a host application and editor.</summary>
+        static readonly BlockingCollection<Action> sWork = new BlockingCollection<Action>();
+
+        static Ui()
+        {
+            Thread t = new Thread(() =>
+            {
+                System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+                foreach (Action work in sWork.GetConsumingEnumerable()) work();
+            });
+            t.IsBackground = true;
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+        }
+
+        /// <summary>Runs body on the one UI thread of the tests, with a new host application and editor.</summary>
         public static void Run(Action body)
         {
             Exception error = null;
-            Thread t = new Thread(() =>
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
-                try
+                sWork.Add(() =>
                 {
-                    System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
-                    Messages.Clear();
-                    FakeFileDialog.Answers.Clear();
-                    UserAssistent.Answering = m => { Messages.Add(m); return DialogResult.OK; };
-                    AppComponentLoader.FileDialogFactory = () => new FakeFileDialog();
-                    new TELTATRO.AppKit.Application().PrimaryEditor = new Editor();
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
-                }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            if (!t.Join(TimeSpan.FromMinutes(3))) throw new TimeoutException("The UI thread did not end.");
+                    try
+                    {
+                        Messages.Clear();
+                        FakeFileDialog.Answers.Clear();
+                        UserAssistent.Answering = m => { Messages.Add(m); return DialogResult.OK; };
+                        AppComponentLoader.FileDialogFactory = () => new FakeFileDialog();
+                        new TELTATRO.AppKit.Application().PrimaryEditor = new Editor();
+                        body();
+                    }
+                    catch (Exception e) { error = e; }
+                    finally
+                    {
+                        foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+                        done.Set();
+                    }
+                });
+                if (!done.Wait(TimeSpan.FromMinutes(2))) throw new TimeoutException("The UI thread did not end.");
+            }
             if (error != null) throw new Exception(error.Message, error);
         }
 

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ImportExample;
+using TELTATRO.AppKit;
+using TELTATRO.CatapultImportUserInterfaceKit;
+using TELTATRO.CatapultProjectKit;
+using Xunit;
+
+namespace ImportKit.Tests
+{
+    /// <summary>The wizard's jobs, run through the example as a user clicks through them.</summary>
+    public class ImportWizardTests
+    {
+        /// <summary>
+        /// Runs the HTML wizard: fill the info page, add the files (and a folder), Finish, then the
+        /// given steps for the dialogs of the import.
+        /// </summary>
+        static ExampleImportWizard Import(Action<Dialog> fillInfo, string[] files, string folder, bool finishEnabledBeforeFill, params Func<bool>[] afterFinish)
+        {
+            ExampleImportWizard wizard = null;
+            Ui.Run(() =>
+            {
+                wizard = new ExampleImportWizard(ImportTypes.Html);
+                List<Func<bool>> steps = new List<Func<bool>>
+                {
+                    () =>
+                    {
+                        Assert.Equal(finishEnabledBeforeFill, Ui.Find<Button>(wizard, "mFinish").Enabled);
+                        fillInfo(wizard.CurrentPage);
+                        Ui.Click(wizard, "mNext");
+                        return true;
+                    },
+                    () =>
+                    {
+                        FakeFileDialog.Answers.Enqueue(files);
+                        Ui.Click(wizard.CurrentPage, "mPickSource");
+                        if (folder != null)
+                        {
+                            FakeFileDialog.Answers.Enqueue(new[] { folder });
+                            Ui.Click(wizard.CurrentPage, "mPickFolder");
+                        }
+                        Ui.Click(wizard, "mNext");
+                        return true;
+                    },
+                    () =>
+                    {
+                        Assert.IsType<ImportFinishNoteDialogPage>(wizard.CurrentPage);
+                        Assert.Equal("Import", Ui.Find<Button>(wizard, "mFinish").Text);
+                        Ui.Click(wizard, "mFinish");
+                        return true;
+                    },
+                };
+                steps.AddRange(afterFinish);
+                Assert.Equal(DialogResult.OK, Ui.Drive(() => wizard.Run(null), steps.ToArray()));
+            });
+            return wizard;
+        }
+
+        static Func<bool> Accept<T>(string button = "mOK") where T : Form
+        {
+            return () =>
+            {
+                T dialog = Ui.Top<T>();
+                if (dialog == null) return false;
+                Ui.Click(dialog, button);
+                return true;
+            };
+        }
+
+        static Action<Dialog> NewProject(string name, string folder, Action<Dialog> more = null)
+        {
+            return page =>
+            {
+                Ui.Type(page, "sync_attribute_ProjectName", name);
+                Ui.Type(page, "sync_attribute_ProjectFolder", folder);
+                more?.Invoke(page);
+            };
+        }
+
+        static CatapultProject CurrentProject()
+        {
+            return (CatapultProject)TELTATRO.AppKit.Application.Shared.PrimaryEditor.GetCurrentProject();
+        }
+
+        [Fact]
+        public void HtmlImportMakesAndOpensANewProject()
+        {
+            string sources = Ui.NewFolder();
+            string a = Ui.Write(sources, "a.htm", "<html><body>A</body></html>");
+            string b = Ui.Write(sources, "b.htm", "<html><body>B</body></html>");
+            Ui.Write(sources, "sub/c.html", "<html><body>C</body></html>");
+            string projects = Ui.NewFolder();
+
+            ExampleImportWizard wizard = Import(NewProject("Demo", projects), new[] { a, b }, Path.Combine(sources, "sub") + Path.DirectorySeparatorChar,
+                false, Accept<ResultDialog>());
+
+            string folder = Path.Combine(projects, "Demo");
+            string projectFile = Path.Combine(folder, "Demo.flprj");
+            Assert.Equal(projectFile, wizard.NewProjectFileUrl.ToString());
+            Assert.Equal(new[] { "a.htm", "b.htm", "c.html" },
+                Directory.GetFiles(Path.Combine(folder, "Content")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "HTML5.fltar" }, Directory.GetFiles(Path.Combine(folder, "Project", "Targets")).Select(Path.GetFileName));
+            Assert.Equal(new[] { "Standard.flskn" }, Directory.GetFiles(Path.Combine(folder, "Project", "Skins")).Select(Path.GetFileName));
+            Assert.Equal(new[] { "Modern.css", "Styles.css" },
+                Directory.GetFiles(Path.Combine(folder, "Content", "Resources", "Stylesheets")).Select(Path.GetFileName).OrderBy(n => n));
+            string userFile = Directory.GetFiles(Path.Combine(folder, "Project", "Users")).Single();
+            Assert.Equal(Path.Combine("Project", "Targets", "HTML5.fltar"), (string)XDocument.Load(userFile).Root.Attribute("PrimaryTarget"));
+            Assert.Equal(projectFile, CurrentProject().SourceUrl.ToString());
+        }
+
+        [Fact]
+        public void ImportIntoAnExistingProjectKeepsTheFilesLeftUnchecked()
+        {
+            string project = Ui.NewFolder();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Projects", "Empty.flprj", "Empty.flprj"), Path.Combine(project, "Manual.flprj"));
+            Ui.Write(project, "Content/a.htm", "OLD A");
+            Ui.Write(project, "Content/b.htm", "OLD B");
+            string sources = Ui.NewFolder();
+            string[] files = { Ui.Write(sources, "a.htm", "NEW A"), Ui.Write(sources, "b.htm", "NEW B"), Ui.Write(sources, "c.htm", "NEW C") };
+
+            ExampleImportWizard wizard = Import(page =>
+                {
+                    Ui.Find<RadioButton>(page, "mExistingProject").Checked = true;
+                    NewProject("Manual", project.TrimEnd(Path.DirectorySeparatorChar))(page);
+                }, files, null, false,
+                Accept<ResultDialog>(),
+                () =>
+                {
+                    ConfirmDeleteDialog confirm = Ui.Top<ConfirmDeleteDialog>();
+                    if (confirm == null) return false;
+                    DataGridView grid = Ui.Find<DataGridView>(confirm, "mTable");
+                    Assert.Equal(new[] { "a.htm", "b.htm" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["File"].Value).OrderBy(n => n));
+                    grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["File"].Value == "b.htm").Cells["Overwrite"].Value = true;
+                    Ui.Click(confirm, "mOK");
+                    return true;
+                });
+
+            Assert.Equal(Path.Combine(project, "Manual.flprj"), wizard.NewProjectFileUrl.ToString());
+            Assert.Equal("OLD A", File.ReadAllText(Path.Combine(project, "Content", "a.htm")));
+            Assert.Equal("NEW B", File.ReadAllText(Path.Combine(project, "Content", "b.htm")));
+            Assert.Equal("NEW C", File.ReadAllText(Path.Combine(project, "Content", "c.htm")));
+        }
+
+        [Fact]
+        public void NewProjectIsBoundToSourceControlAfterTheImport()
+        {
+            string database = Ui.NewFolder();
+            string projects = Ui.NewFolder();
+            string source = Ui.Write(Ui.NewFolder(), "a.htm", "A");
+
+            Import(NewProject("Bound", projects, BindTo(database)), new[] { source }, null, false, Accept<ResultDialog>());
+
+            string folder = Path.Combine(projects, "Bound");
+            XElement root = XDocument.Load(Path.Combine(folder, "Bound.flprj")).Root;
+            Assert.Equal("true", (string)root.Attribute("SourceControlBound"));
+            Assert.Equal(database, (string)root.Attribute("SourceControlDatabase"));
+            Assert.Equal("Projects/Bound", (string)root.Attribute("SourceControlDatabaseRoot"));
+            Assert.Equal("Subversion", (string)root.Attribute("SourceControlProviderType"));
+            string added = Path.Combine(database, "Projects", "Bound");
+            Assert.True(File.Exists(Path.Combine(added, "Bound.flprj")));
+            Assert.True(File.Exists(Path.Combine(added, "Content", "a.htm")));
+            Assert.True(Directory.Exists(Path.Combine(folder, "Project", "Users")));
+            Assert.False(Directory.Exists(Path.Combine(added, "Project", "Users")));
+        }
+
+        [Fact]
+        public void ADatabaseThatCantBeReachedLeavesTheProjectUnbound()
+        {
+            string projects = Ui.NewFolder();
+            string source = Ui.Write(Ui.NewFolder(), "a.htm", "A");
+            StringWriter log = new StringWriter();
+            TextWriter console = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                Import(NewProject("Unbound", projects, BindTo(Path.Combine(projects, "missing"))), new[] { source }, null, false, Accept<ResultDialog>());
+            }
+            finally { Console.SetError(console); }
+
+            Assert.Contains("Failed to connect to source control.", log.ToString());
+            Assert.Null(XDocument.Load(Path.Combine(projects, "Unbound", "Unbound.flprj")).Root.Attribute("SourceControlBound"));
+        }
+
+        static Action<Dialog> BindTo(string database)
+        {
+            return page =>
+            {
+                Ui.Find<CheckBox>(page, "sync_BindToSourceControl").Checked = true;
+                Ui.Type(page, "sync_attribute_SourceControlProviderType", "Subversion");
+                Ui.Type(page, "sync_attribute_SourceControlDatabase", database);
+                Ui.Type(page, "sync_attribute_SourceControlDatabaseRoot", "Projects/Bound");
+            };
+        }
+    }
+}
