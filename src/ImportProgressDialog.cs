@@ -195,9 +195,6 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
                 }
 
                 this.Importer.Failed = true;
-                // After any logged exception, UserAborted is set, so the finish handler reports
-                // "Cancelled" rather than "Failed".
-                this.UserAborted = true;
 
             } finally {
                 // Copies only a true abort flag from the importer, never clearing one the dialog

@@ -2,6 +2,7 @@
 // engine runs here, so the browser control shows a page's text. Only what the kit calls is here.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,20 @@ namespace TELTATRO.AppKit
     public class DataGridViewEx : DataGridView
     {
         public DataGridViewEx() { DataError += (s, e) => e.ThrowException = false; }
+
+        /// <summary>Sorts through SortCompare, which a column sort of Mono's Windows Forms leaves out.</summary>
+        public override void Sort(DataGridViewColumn column, ListSortDirection direction)
+        {
+            int sign = direction == ListSortDirection.Ascending ? 1 : -1;
+            List<DataGridViewRow> sorted = Rows.Cast<DataGridViewRow>().OrderBy(r => r, Comparer<DataGridViewRow>.Create((x, y) =>
+            {
+                DataGridViewSortCompareEventArgs e = new DataGridViewSortCompareEventArgs(column, x.Cells[column.Index].Value, y.Cells[column.Index].Value, x.Index, y.Index);
+                OnSortCompare(e);
+                return sign * (e.Handled ? e.SortResult : string.Compare(Convert.ToString(e.CellValue1), Convert.ToString(e.CellValue2)));
+            })).ToList();
+            Rows.Clear();
+            Rows.AddRange(sorted.ToArray());
+        }
     }
 
     /// <summary>A grid with check-box helpers; the designer's settings are plain properties.</summary>

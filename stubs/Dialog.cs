@@ -378,11 +378,11 @@ namespace TELTATRO.AppKit
             }
         }
 
-        /// <summary>Checks that the control names an existing file; reports when it doesn't.</summary>
-        public bool ValidateExistingFile(Control c, bool required, string what)
+        /// <summary>Checks that the control names an existing file, or is empty where that is allowed.</summary>
+        public bool ValidateExistingFile(Control c, bool allowEmpty, string what)
         {
             string path = GetControlString(c);
-            if (string.IsNullOrEmpty(path) ? !required : File.Exists(path)) return true;
+            if (string.IsNullOrEmpty(path) ? allowEmpty : File.Exists(path)) return true;
             UA.Format(string.IsNullOrEmpty(path) ? "{0} is required." : "{0} does not exist: {1}", what, path);
             UA.ReportException();
             ShowValidationError(c);

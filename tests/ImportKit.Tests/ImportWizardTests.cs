@@ -48,7 +48,8 @@ namespace ImportKit.Tests
                     },
                     () =>
                     {
-                        Assert.IsType<ImportFinishNoteDialogPage>(wizard.CurrentPage);
+                        Assert.Contains("The HTML Import wizard is ready", Ui.Find<Label>(wizard.CurrentPage, "label1").Text);
+                        Assert.False(Ui.Find<Button>(wizard, "mNext").Enabled);
                         Assert.Equal("Import", Ui.Find<Button>(wizard, "mFinish").Text);
                         Ui.Click(wizard, "mFinish");
                         return true;

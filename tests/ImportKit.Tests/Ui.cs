@@ -45,6 +45,9 @@ namespace ImportKit.Tests
                 {
                     try
                     {
+                        // A modal loop that ended may leave the thread without the Windows Forms context
+                        // that awaits in the dialogs continue on.
+                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                         Messages.Clear();
                         FakeFileDialog.Answers.Clear();
                         UserAssistent.Answering = m => { Messages.Add(m); return DialogResult.OK; };
@@ -138,7 +141,7 @@ namespace ImportKit.Tests
     class FakeFileDialog : IFileDialog
     {
         public static readonly Queue<string[]> Answers = new Queue<string[]>();
-        public static string LastFilter;
+        public static FakeFileDialog Last;
 
         public bool MultiSelect { get; set; }
         public bool CanSelectFolder { get; set; }
@@ -152,7 +155,7 @@ namespace ImportKit.Tests
 
         public DialogResult Run(Control owner)
         {
-            LastFilter = Filter;
+            Last = this;
             if (Answers.Count == 0) return DialogResult.Cancel;
             string[] paths = Answers.Dequeue();
             SelectedUrls = new UrlList(paths);
