@@ -28,6 +28,7 @@ namespace ImportKit.Tests
             Thread t = new Thread(() =>
             {
                 System.Windows.Forms.Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 foreach (Action work in sWork.GetConsumingEnumerable()) work();
             });
             t.IsBackground = true;
@@ -35,7 +36,10 @@ namespace ImportKit.Tests
             t.Start();
         }
 
-        /// <summary>Runs body on the one UI thread of the tests, with a new host application and editor.</summary>
+        /// <summary>
+        /// Runs body on the one UI thread of the tests, with a new host application and editor.
+        /// Forms are made inside body: Mono's Windows Forms posts awaits to the thread that made the first control.
+        /// </summary>
         public static void Run(Action body)
         {
             Exception error = null;
@@ -45,9 +49,6 @@ namespace ImportKit.Tests
                 {
                     try
                     {
-                        // A modal loop that ended may leave the thread without the Windows Forms context
-                        // that awaits in the dialogs continue on.
-                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                         Messages.Clear();
                         FakeFileDialog.Answers.Clear();
                         UserAssistent.Answering = m => { Messages.Add(m); return DialogResult.OK; };

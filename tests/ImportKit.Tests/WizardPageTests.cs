@@ -24,6 +24,13 @@ namespace ImportKit.Tests
             return grid.Rows.Cast<DataGridViewRow>().Select(r => Path.GetFileName(r.Tag.ToString().TrimEnd(Path.DirectorySeparatorChar))).ToArray();
         }
 
+        /// <summary>The source list as kept in the wizard's property bag.</summary>
+        static ExampleImportWizard Preset(ExampleImportWizard wizard, string[] files)
+        {
+            wizard.PropertyBag["attribute_SourceFiles"] = string.Join("|", files);
+            return wizard;
+        }
+
         static void Select(DataGridView grid, int index)
         {
             grid.ClearSelection();
@@ -37,10 +44,10 @@ namespace ImportKit.Tests
             string a = Ui.Write(sources, "a.htm", "<html><body>A</body></html>");
             string b = Ui.Write(sources, "b.htm", "B");
             string c = Ui.Write(sources, "c.htm", "<html><head><title>T</title></head><body><p>C</p></body></html>");
-            ExampleImportWizard wizard = new ExampleImportWizard(ImportTypes.Html);
+            ExampleImportWizard wizard = null;
             DataGridView grid = null;
 
-            Ui.Run(() => Ui.Drive(() => wizard.Run(null),
+            Ui.Run(() => Ui.Drive(() => (wizard = new ExampleImportWizard(ImportTypes.Html)).Run(null),
                 () =>
                 {
                     wizard.SelectPage("SourceFilesHTML");
@@ -119,10 +126,10 @@ namespace ImportKit.Tests
             Ui.Write(s, "a.html", "A");
             Ui.Write(s, "m.htm", "M");
             Ui.Write(s, "empty/readme.txt", "not html");
-            ExampleImportWizard wizard = new ExampleImportWizard(ImportTypes.Html);
-            wizard.PropertyBag["attribute_SourceFiles"] = string.Join("|", new[] { "z.htm", "a.html", "gone.htm", "gonedir/", "empty/", "m.htm" }.Select(f => s + f));
+            ExampleImportWizard wizard = null;
 
-            Ui.Run(() => Ui.Drive(() => wizard.Run(null),
+            Ui.Run(() => Ui.Drive(() => Preset(wizard = new ExampleImportWizard(ImportTypes.Html),
+                    new[] { "z.htm", "a.html", "gone.htm", "gonedir/", "empty/", "m.htm" }.Select(f => s + f).ToArray()).Run(null),
                 () =>
                 {
                     wizard.SelectPage("SourceFilesHTML");
@@ -139,10 +146,9 @@ namespace ImportKit.Tests
         /// <summary>Next on the source files page of the type, with the given files; the page must stay.</summary>
         static string RefusedNext(string importType, params string[] files)
         {
-            ExampleImportWizard wizard = new ExampleImportWizard(importType);
-            wizard.PropertyBag["attribute_SourceFiles"] = string.Join("|", files);
+            ExampleImportWizard wizard = null;
             string message = null;
-            Ui.Run(() => Ui.Drive(() => wizard.Run(null),
+            Ui.Run(() => Ui.Drive(() => Preset(wizard = new ExampleImportWizard(importType), files).Run(null),
                 () =>
                 {
                     wizard.SelectPage("SourceFiles" + importType);
@@ -175,17 +181,17 @@ namespace ImportKit.Tests
         [Fact]
         public void SourceFilesPageLeavesWhenTheRequiredProgramIsMissing()
         {
-            NoProgramWizard wizard = new NoProgramWizard();
-            Ui.Run(() => Assert.Equal(DialogResult.Cancel, Ui.Drive(() => wizard.Run(null),
+            NoProgramWizard wizard = null;
+            Ui.Run(() => Assert.Equal(DialogResult.Cancel, Ui.Drive(() => (wizard = new NoProgramWizard()).Run(null),
                 () => { wizard.SelectPage("SourceFilesHTML"); return true; })));
         }
 
         /// <summary>Next on the MS Word wizard's saved import data page with the given file.</summary>
         static ExampleImportWizard NextWithSavedImportData(string file, out string message)
         {
-            ExampleImportWizard wizard = new ExampleImportWizard(ImportTypes.Word);
+            ExampleImportWizard wizard = null;
             string shown = null;
-            Ui.Run(() => Ui.Drive(() => wizard.Run(null),
+            Ui.Run(() => Ui.Drive(() => (wizard = new ExampleImportWizard(ImportTypes.Word)).Run(null),
                 () =>
                 {
                     wizard.SelectPage("ImportFile");
