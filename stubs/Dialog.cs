@@ -184,14 +184,14 @@ namespace TELTATRO.AppKit
 
         void HandleChange(Control c)
         {
-            if (InSetControl > 0) return;
+            if (InSetControl > 0 || Disposing) return;
             OnUpdateUI(c);
             if (WizardDialog != null && WizardDialog != this) WizardDialog.UpdateUI(c);
         }
 
         void HandleSelection(Control c)
         {
-            if (InSetControl > 0) return;
+            if (InSetControl > 0 || Disposing) return;
             OnSelectedIndexChanged(c);
             HandleChange(c);
         }
@@ -224,14 +224,13 @@ namespace TELTATRO.AppKit
         }
 
         #region property bag
-        static string ControlValue(Control c)
+        string ControlValue(Control c)
         {
             if (c is CheckBox) return ((CheckBox)c).Checked ? "true" : "false";
             if (c is RadioButton) return ((RadioButton)c).Checked ? "true" : "false";
             DataGridView grid = c as DataGridView;
             if (grid == null) return c.Text;
-            Dialog d = (Dialog)c.FindForm();
-            return string.Join((string)d.GetControlProperty(grid, "delimiter") ?? "|", d.GetList(grid));
+            return string.Join((string)GetControlProperty(grid, "delimiter") ?? "|", GetList(grid));
         }
 
         void LoadControl(Control c, string value)

@@ -176,7 +176,7 @@ namespace TELTATRO.HtmlConversionKit
 
         new void Show()
         {
-            WebBrowser.DocumentText = mDisplayBrowser ? Regex.Replace(mSource, "<[^>]*>", string.Empty).Trim() : mSource;
+            WebBrowser.DocumentText = mDisplayBrowser ? Regex.Replace(Regex.Replace(mSource, "<[^>]*>", " "), @"\s+", " ").Trim() : mSource;
         }
     }
 
