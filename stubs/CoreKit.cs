@@ -312,10 +312,11 @@ namespace TELTATRO.CoreKit
             }
         }
 
-        /// <summary>Opens a file with the system's handler.</summary>
+        /// <summary>Opens a file with the system's handler; says so on the console where there is none.</summary>
         public void SendFile(string verb, IUrl url)
         {
-            Process.Start(new ProcessStartInfo(P(url)) { UseShellExecute = true, Verb = verb == "default" ? null : verb });
+            try { Process.Start(new ProcessStartInfo(P(url)) { UseShellExecute = true, Verb = verb == "default" ? null : verb }); }
+            catch (System.ComponentModel.Win32Exception e) { Console.Error.WriteLine("{0}: {1}", P(url), e.Message); }
         }
     }
 

@@ -83,10 +83,8 @@ namespace ImportKit.Tests
 
             Ui.Run(() =>
             {
-                string projectFolder = Ui.NewFolder();
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Projects", "Empty.flprj", "Empty.flprj"), projectFolder + "P.flprj");
                 CatapultProject project = new CatapultProject();
-                project.Load(new Url(projectFolder + "P.flprj"));
+                project.Load(new Url(Ui.ProjectFile(Ui.NewFolder(), "P")));
                 Controller withUi = new Controller { Project = project };
                 Url copied = new Url(Ui.NewFolder());
                 Assert.True(withUi.Copy(Tree(), copied));

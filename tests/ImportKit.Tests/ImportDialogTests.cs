@@ -131,9 +131,8 @@ namespace ImportKit.Tests
         public void SaveLogWritesIntoTheReportsFolderOrAPickedFolder()
         {
             string projectFolder = Ui.NewFolder();
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Projects", "Empty.flprj", "Empty.flprj"), projectFolder + "Log.flprj");
             CatapultProject project = new CatapultProject();
-            project.Load(new Url(projectFolder + "Log.flprj"));
+            project.Load(new Url(Ui.ProjectFile(projectFolder, "Log")));
 
             string message = SaveLog(project, null, out bool enabled);
             string log = Directory.GetFiles(Path.Combine(projectFolder, "Project", "Reports")).Single();

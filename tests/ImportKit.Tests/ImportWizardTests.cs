@@ -117,7 +117,7 @@ namespace ImportKit.Tests
         public void ImportIntoAnExistingProjectKeepsTheFilesLeftUnchecked()
         {
             string project = Ui.NewFolder();
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Projects", "Empty.flprj", "Empty.flprj"), Path.Combine(project, "Manual.flprj"));
+            Ui.ProjectFile(project, "Manual");
             Ui.Write(project, "Content/a.htm", "OLD A");
             Ui.Write(project, "Content/b.htm", "OLD B");
             string sources = Ui.NewFolder();

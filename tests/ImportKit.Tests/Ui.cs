@@ -129,6 +129,14 @@ namespace ImportKit.Tests
             return path;
         }
 
+        /// <summary>A project file folder\name.flprj made from the host's empty template.</summary>
+        public static string ProjectFile(string folder, string name)
+        {
+            string path = Path.Combine(folder, name + ".flprj");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Projects", "Empty.flprj", "Empty.flprj"), path);
+            return path;
+        }
+
         public static string Write(string folder, string relative, string text)
         {
             string path = Path.Combine(folder, relative);
