@@ -169,17 +169,14 @@ namespace TELTATRO.CatapultProjectKit
 
         public CatapultImportFile(IProject project) { }
 
-        public XDocument Document { get; private set; }
         public string LastExceptionString { get; private set; }
 
         public bool TryLoad(IUrl url, bool readOnly)
         {
             try
             {
-                XDocument doc = XDocument.Load(url.ToFileSystemPath());
-                if (doc.Root.Name.LocalName != "CatapultImport")
+                if (XDocument.Load(url.ToFileSystemPath()).Root.Name.LocalName != "CatapultImport")
                     throw new InvalidDataException(string.Format("{0} is not an import file.", url.Name));
-                Document = doc;
                 return true;
             }
             catch (Exception e)

@@ -166,8 +166,8 @@ namespace TELTATRO.AppKit
         }
 
         public OutputErrorPage ErrorPage { get; private set; }
-        public OutputControlMode Mode { get; private set; }
-        public void SetOutputMode(OutputControlMode mode) { Mode = mode; }
+        /// <summary>Generic is the only mode: plain lines and error rows.</summary>
+        public void SetOutputMode(OutputControlMode mode) { }
 
         public void WriteLine(string text) { mOutput.AppendText(text + Environment.NewLine); }
 

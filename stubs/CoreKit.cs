@@ -200,9 +200,8 @@ namespace TELTATRO.CoreKit
 
     public class UrlTimeStamp
     {
-        public UrlTimeStamp(IUrl url) { Url = url.ToUrl(); TimeStamp = File.GetLastWriteTimeUtc(url.ToFileSystemPath()); }
+        public UrlTimeStamp(IUrl url) { Url = url.ToUrl(); }
         public Url Url { get; private set; }
-        public DateTime TimeStamp { get; private set; }
     }
 
     public class UrlTimeStampList : List<UrlTimeStamp> { }

@@ -84,8 +84,7 @@ namespace TELTATRO.ReplicatedFileSystemKit
     /// <summary>The local disk under a root folder.</summary>
     public class RfsNativeFileSystem
     {
-        public RfsNativeFileSystem(IUrl root) { Root = root; }
-        public IUrl Root { get; private set; }
+        public RfsNativeFileSystem(IUrl root) { }
 
         public void Delete(IUrl url)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -93,7 +94,8 @@ namespace ImportKit.Tests
                     Assert.Equal(new[] { "c.htm", "b.htm" }, Files(grid));
                     Select(grid, 1);
                     grid.Focus();
-                    Assert.True(wizard.CurrentPage.OnCommand(new CommandContext(new EditDeleteCommand(), false)));
+                    Message delete = Message.Create(grid.Handle, 0x0100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                    Assert.True(grid.PreProcessMessage(ref delete));
                     Assert.Equal(new[] { "c.htm" }, Files(grid));
                     Select(grid, 0);
                     Ui.Click(wizard.CurrentPage, "mPreviewConversion");
