@@ -113,6 +113,7 @@ namespace TELTATRO.AppKit
         }
 
         internal void Activate(EventArgs e) { OnDialogActivated(e); }
+        internal void RaiseVisible() { OnDialogVisible(EventArgs.Empty); }
         internal bool IsInitialized { get { return mInitDone; } }
 
         async Task OnShownAsync()

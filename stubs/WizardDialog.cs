@@ -90,8 +90,10 @@ namespace TELTATRO.AppKit
             mCurrent = name;
             SetNextPage(null);
             page.Visible = true;
+            bool first = !page.IsInitialized;
             page.EnsureInit();
             page.Activate(EventArgs.Empty);
+            if (first) page.RaiseVisible();
             mBack.Enabled = mHistory.Count > 0;
             UpdateUI(null);
         }

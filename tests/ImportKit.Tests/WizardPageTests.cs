@@ -203,6 +203,8 @@ namespace ImportKit.Tests
                 },
                 () =>
                 {
+                    if (wizard.CurrentPage is ImportSelectSourceFilesDialogPage)
+                        Assert.False(Ui.Find<Button>(wizard.CurrentPage, "mPickFolder").Visible);
                     shown = Ui.Messages.SingleOrDefault();
                     Ui.Click(wizard, "mCancel");
                     return true;
