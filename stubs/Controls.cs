@@ -247,6 +247,14 @@ namespace TELTATRO.AppKit
         /// <summary>Set by a test to give its own file dialog.</summary>
         public static Func<IFileDialog> FileDialogFactory { get; set; }
 
+        /// <summary>The filter with "description (*.a;*.b)|*.a;*.b" added for the extensions "a;b".</summary>
+        internal static string AddFilter(string filter, string description, string extensions)
+        {
+            string patterns = Url.ExtensionListToPatternList(extensions);
+            string entry = string.Format("{0} ({1})|{1}", description, patterns);
+            return string.IsNullOrEmpty(filter) ? entry : filter + "|" + entry;
+        }
+
         public static IFileDialog TryLoadFileDialog()
         {
             return FileDialogFactory != null ? FileDialogFactory() : new StandardFileDialog();
@@ -271,9 +279,7 @@ namespace TELTATRO.AppKit
 
             public void AddFilterExtensionList(string description, string extensions)
             {
-                string patterns = Url.ExtensionListToPatternList(extensions);
-                string entry = string.Format("{0} ({1})|{1}", description, patterns);
-                Filter = string.IsNullOrEmpty(Filter) ? entry : Filter + "|" + entry;
+                Filter = AddFilter(Filter, description, extensions);
             }
 
             /// <summary>A folder dialog when CanSelectFolder is set, else a file dialog.</summary>

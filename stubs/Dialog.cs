@@ -104,7 +104,7 @@ namespace TELTATRO.AppKit
             InSetControl++;
             foreach (Control c in SyncControls(this))
             {
-                object v = PropertyBag[c.Name.Substring(5)];
+                object v = PropertyBag[BagKey(c)];
                 if (v != null) LoadControl(c, v.ToString());
             }
             InSetControl--;
@@ -225,13 +225,18 @@ namespace TELTATRO.AppKit
         }
 
         #region property bag
+        /// <summary>sync_attribute_X is kept under "attribute_X", sync_X under "X".</summary>
+        static string BagKey(Control c) { return c.Name.Substring("sync_".Length); }
+
+        string Delimiter(Control grid) { return (string)GetControlProperty(grid, "delimiter") ?? "|"; }
+
         string ControlValue(Control c)
         {
             if (c is CheckBox) return ((CheckBox)c).Checked ? "true" : "false";
             if (c is RadioButton) return ((RadioButton)c).Checked ? "true" : "false";
             DataGridView grid = c as DataGridView;
             if (grid == null) return c.Text;
-            return string.Join((string)GetControlProperty(grid, "delimiter") ?? "|", GetList(grid));
+            return string.Join(Delimiter(grid), GetList(grid));
         }
 
         void LoadControl(Control c, string value)
@@ -240,16 +245,15 @@ namespace TELTATRO.AppKit
             else if (c is RadioButton) ((RadioButton)c).Checked = Value.GetBooleanValue(value, false);
             else if (c is DataGridView)
             {
-                string delimiter = (string)GetControlProperty(c, "delimiter") ?? "|";
-                AddList((DataGridView)c, new StringList(value.Split(new[] { delimiter }, StringSplitOptions.RemoveEmptyEntries)), true);
+                AddList((DataGridView)c, new StringList(value.Split(new[] { Delimiter(c) }, StringSplitOptions.RemoveEmptyEntries)), true);
             }
             else c.Text = value;
         }
 
-        /// <summary>Keeps sync_attribute_X under "attribute_X" and sync_X under "X".</summary>
+        /// <summary>Stores the sync_ controls of this dialog and of the pages it hosts.</summary>
         public void SaveToPropertyBag(PropertyBag bag)
         {
-            foreach (Control c in SyncControls(this)) bag[c.Name.Substring(5)] = ControlValue(c);
+            foreach (Control c in SyncControls(this)) bag[BagKey(c)] = ControlValue(c);
             foreach (Dialog page in Controls.OfType<Control>().SelectMany(Descendants).OfType<Dialog>())
                 if (page.IsInitialized) page.SaveToPropertyBag(bag);
         }
@@ -309,7 +313,7 @@ namespace TELTATRO.AppKit
         /// <summary>Stores the control's value and refreshes the UI.</summary>
         public void RunOperation(Control c)
         {
-            PropertyBag[c.Name.Replace("sync_", string.Empty)] = ControlValue(c);
+            PropertyBag[BagKey(c)] = ControlValue(c);
             OnUpdateUI(c);
         }
         #endregion
@@ -400,8 +404,7 @@ namespace TELTATRO.AppKit
 
         public void AddFilterExtension(FileDialog dlg, string description, string extension)
         {
-            string entry = string.Format("{0} (*.{1})|*.{1}", description, extension);
-            dlg.Filter = string.IsNullOrEmpty(dlg.Filter) ? entry : dlg.Filter + "|" + entry;
+            dlg.Filter = AppComponentLoader.AddFilter(dlg.Filter, description, extension);
         }
         #endregion
     }
