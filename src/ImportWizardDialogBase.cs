@@ -102,7 +102,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			// Page values are pushed into the root bag first, so the checks below see the latest
 			// input.
 			this.SaveToPropertyBag(RootDialog.PropertyBag);
-			if (ParentWizard == RootDialog)
+			if (ParentWizard == WizardDialog)
 			{
 				folder = RootDialog.PropertyBag.GetString("attribute_ProjectFolder");
 				name = RootDialog.PropertyBag.GetString("attribute_ProjectName");

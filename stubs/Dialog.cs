@@ -67,10 +67,10 @@ namespace TELTATRO.AppKit
         /// <summary>The wizard that hosts this dialog; a wizard's own is itself.</summary>
         public WizardDialog WizardDialog { get; internal set; }
         /// <summary>The outermost wizard.</summary>
-        public WizardDialog ParentWizard { get { return WizardDialog; } }
+        public WizardDialog ParentWizard { get { return WizardDialog == null || WizardDialog.mHost == null ? WizardDialog : WizardDialog.mHost.ParentWizard; } }
         public bool HasParentWizard() { return ParentWizard != WizardDialog; }
         /// <summary>The outermost dialog.</summary>
-        public Dialog RootDialog { get { return WizardDialog == null || WizardDialog == this ? this : WizardDialog.RootDialog; } }
+        public Dialog RootDialog { get { return ParentWizard == null || ParentWizard == this ? this : ParentWizard.RootDialog; } }
         public PropertyBag PropertyBag { get { return RootDialog == this ? mPropertyBag : RootDialog.PropertyBag; } }
         public PropertyBag AcceptPropertyBag { get { return PropertyBag; } }
         public Dialog FindPage(string name) { return ParentWizard == null ? null : ParentWizard.FindPageByName(name); }
@@ -254,16 +254,12 @@ namespace TELTATRO.AppKit
         public void SaveToPropertyBag(PropertyBag bag)
         {
             foreach (Control c in SyncControls(this)) bag[BagKey(c)] = ControlValue(c);
-            foreach (Dialog page in Controls.OfType<Control>().SelectMany(Descendants).OfType<Dialog>())
+            foreach (Dialog page in Pages)
                 if (page.IsInitialized) page.SaveToPropertyBag(bag);
         }
 
-        static IEnumerable<Control> Descendants(Control c)
-        {
-            yield return c;
-            if (c is Dialog) yield break;
-            foreach (Control child in c.Controls.OfType<Control>().SelectMany(Descendants)) yield return child;
-        }
+        /// <summary>The pages this dialog hosts: a wizard's.</summary>
+        internal virtual IEnumerable<Dialog> Pages { get { return Enumerable.Empty<Dialog>(); } }
 
         public void SetControlProperty(Control c, string name, object value)
         {

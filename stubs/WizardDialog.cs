@@ -28,6 +28,10 @@ namespace TELTATRO.AppKit
         string mCurrent;
         string mNextPage;
         string mFinishAction;
+        bool mGoingBack;
+        bool mInClosing;
+        /// <summary>The wizard that shows this wizard's pages; null when it shows them itself.</summary>
+        internal WizardDialog mHost;
 
         public WizardDialog()
         {
@@ -41,12 +45,12 @@ namespace TELTATRO.AppKit
             Controls.Add(bar);
             AcceptButton = mFinish;
             Load += (s, e) => SelectPage(GetFirstPage());
-            FormClosing += (s, e) => InClosing = true;
+            FormClosing += (s, e) => mInClosing = true;
         }
 
         public CheckBox ShowCheckBox { get; private set; }
-        public bool IsGoingBack { get; private set; }
-        public bool InClosing { get; private set; }
+        public bool IsGoingBack { get { return ParentWizard.mGoingBack; } }
+        public bool InClosing { get { return ParentWizard.mInClosing; } }
         public string WizardSubheading { get { return mSubheading.Text; } set { mSubheading.Text = value; } }
         /// <summary>The label of the Finish button; null for "Finish".</summary>
         public string FinishAction
@@ -54,7 +58,7 @@ namespace TELTATRO.AppKit
             get { return mFinishAction; }
             set { mFinishAction = value; mFinish.Text = value ?? "Finish"; }
         }
-        public Dialog CurrentPage { get { return mCurrent == null ? null : mPages[mCurrent]; } }
+        public Dialog CurrentPage { get { WizardDialog w = ParentWizard; return w.mCurrent == null ? null : w.mPages[w.mCurrent]; } }
 
         public void AddPage(string name, Dialog page)
         {
@@ -67,6 +71,22 @@ namespace TELTATRO.AppKit
             mPages.Add(name, page);
         }
 
+        /// <summary>
+        /// Hosts another wizard: its pages are shown here by name and driven by this wizard's
+        /// buttons, and its ParentWizard and RootDialog are this wizard.
+        /// </summary>
+        public void AddWizard(WizardDialog wizard)
+        {
+            wizard.mHost = this;
+            foreach (KeyValuePair<string, Dialog> page in wizard.mPages)
+            {
+                mPagePanel.Controls.Add(page.Value);
+                mPages.Add(page.Key, page.Value);
+            }
+        }
+
+        internal override IEnumerable<Dialog> Pages { get { return mPages.Values; } }
+
         internal Dialog FindPageByName(string name)
         {
             return name != null && mPages.TryGetValue(name, out Dialog page) ? page : null;
@@ -74,7 +94,14 @@ namespace TELTATRO.AppKit
 
         public virtual string GetFirstPage() { return mPages.Keys.FirstOrDefault(); }
         public virtual void UpdateUI(Control c) { OnUpdateUI(c); }
-        public virtual async Task RunFinishAsync(Control c) { await AcceptAsync(c); }
+
+        /// <summary>Finish on a hosted wizard's page runs that wizard's Finish, with its own AcceptButton.</summary>
+        public virtual async Task RunFinishAsync(Control c)
+        {
+            WizardDialog wizard = CurrentPage == null ? this : CurrentPage.WizardDialog;
+            if (wizard != this) await wizard.RunFinishAsync((Control)wizard.AcceptButton);
+            else await AcceptAsync(c);
+        }
 
         public void SetNextPage(string name)
         {
@@ -86,6 +113,8 @@ namespace TELTATRO.AppKit
         {
             Dialog page = FindPageByName(name);
             if (page == null) return;
+            // A page that sends the user to the page before it (as on a missing program) is a step back.
+            if (mHistory.Count > 0 && mHistory.Peek() == name) mHistory.Pop();
             if (CurrentPage != null) CurrentPage.Visible = false;
             mCurrent = name;
             SetNextPage(null);
@@ -95,10 +124,10 @@ namespace TELTATRO.AppKit
             page.Activate(EventArgs.Empty);
             if (first) page.RaiseVisible();
             mBack.Enabled = mHistory.Count > 0;
-            UpdateUI(null);
+            CurrentPage.WizardDialog.UpdateUI(null);
         }
 
-        public void EnableOkButton(bool enable) { mFinish.Enabled = enable; }
+        public void EnableOkButton(bool enable) { ParentWizard.mFinish.Enabled = enable; }
         public void MakeCancelButtonCancelButton() { CancelButton = mCancel; }
 
         protected override void OnValidateInput(CancelEventArgs e)
@@ -120,9 +149,9 @@ namespace TELTATRO.AppKit
             }
             if (c == mBack && mHistory.Count > 0)
             {
-                IsGoingBack = true;
+                mGoingBack = true;
                 CurrentPage.ValidateInput();
-                IsGoingBack = false;
+                mGoingBack = false;
                 SelectPage(mHistory.Pop());
                 return true;
             }

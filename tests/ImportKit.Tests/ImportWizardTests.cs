@@ -186,6 +186,58 @@ namespace ImportKit.Tests
             Assert.Null(XDocument.Load(Path.Combine(projects, "Unbound", "Unbound.flprj")).Root.Attribute("SourceControlBound"));
         }
 
+        [Fact]
+        public void NewProjectWizardMakesTheProjectThroughAnImport()
+        {
+            string sources = Ui.NewFolder();
+            string[] files = { Ui.Write(sources, "a.htm", "A"), Ui.Write(sources, "b.htm", "B") };
+            string projects = Ui.NewFolder();
+            ExampleImportWizard html = null;
+            Ui.Run(() =>
+            {
+                NewProjectWizardDialog wizard = new NewProjectWizardDialog();
+                wizard.AddImport(ImportTypes.Html, html = new ExampleImportWizard(ImportTypes.Html));
+                wizard.AddImport(ImportTypes.Dita, new WizardPageTests.NoProgramWizard(ImportTypes.Dita));
+                Button finish = Ui.Find<Button>(wizard, "mFinish");
+                Action<string> choose = type => Ui.Find<ComboBox>(wizard.CurrentPage, "mImportType").SelectedItem = type;
+                Assert.Equal(DialogResult.OK, Ui.Drive(() => wizard.Run(null),
+                    () => { Ui.Type(wizard.CurrentPage, "sync_attribute_Folder", projects); Ui.Click(wizard, "mNext"); return true; },
+                    () => { choose(ImportTypes.Dita); Ui.Click(wizard, "mNext"); return true; },
+                    () =>
+                    {
+                        // The DITA import's program is missing: its source files page returns to SelectImport.
+                        Assert.Same(wizard.FindPage("SelectImport"), wizard.CurrentPage);
+                        choose(ImportTypes.Html);
+                        Ui.Click(wizard, "mNext");
+                        return true;
+                    },
+                    () =>
+                    {
+                        Assert.IsType<ImportSelectSourceFilesDialogPage>(wizard.CurrentPage);
+                        Assert.False(finish.Enabled);
+                        Ui.Click(wizard, "mBack");
+                        Ui.Click(wizard, "mBack");
+                        return true;
+                    },
+                    () => { Ui.Type(wizard.CurrentPage, "sync_attribute_Name", "Nested"); Ui.Click(wizard, "mNext"); Ui.Click(wizard, "mNext"); return true; },
+                    () => { FakeFileDialog.Answers.Enqueue(files); Ui.Click(wizard.CurrentPage, "mPickSource"); Ui.Click(wizard, "mNext"); return true; },
+                    () =>
+                    {
+                        Assert.IsType<ImportFinishNoteDialogPage>(wizard.CurrentPage);
+                        Assert.True(finish.Enabled);
+                        Assert.Equal("Import", finish.Text);
+                        Ui.Click(wizard, "mFinish");
+                        return true;
+                    },
+                    Accept<ResultDialog>()));
+            });
+
+            string projectFile = Path.Combine(projects, "Nested", "Nested.flprj");
+            Assert.Equal(projectFile, html.NewProjectFileUrl.ToString());
+            Assert.Equal(new[] { "a.htm", "b.htm" }, Directory.GetFiles(Path.Combine(projects, "Nested", "Content")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(projectFile, CurrentProject().SourceUrl.ToString());
+        }
+
         static Action<Dialog> BindTo(string database)
         {
             return page =>

@@ -14,9 +14,9 @@ namespace ImportKit.Tests
     /// <summary>The source files, saved import data and finish pages, in the example's wizard.</summary>
     public class WizardPageTests
     {
-        class NoProgramWizard : ExampleImportWizard
+        internal class NoProgramWizard : ExampleImportWizard
         {
-            public NoProgramWizard() : base(ImportTypes.Html) { }
+            public NoProgramWizard(string importType = ImportTypes.Html) : base(importType) { }
             public override bool CheckRequiredProgramInstalled() { return false; }
         }
 
@@ -188,15 +188,15 @@ namespace ImportKit.Tests
                 () => { wizard.SelectPage("SourceFilesHTML"); return true; })));
         }
 
-        /// <summary>Next on the MS Word wizard's saved import data page with the given file.</summary>
-        static ExampleImportWizard NextWithSavedImportData(string file, out string message)
+        /// <summary>Next on the wizard's saved import data page with the given file.</summary>
+        static ExampleImportWizard NextWithSavedImportData(string importType, string file, out string message)
         {
             ExampleImportWizard wizard = null;
             string shown = null;
-            Ui.Run(() => Ui.Drive(() => (wizard = new ExampleImportWizard(ImportTypes.Word)).Run(null),
+            Ui.Run(() => Ui.Drive(() => (wizard = new ExampleImportWizard(importType)).Run(null),
                 () =>
                 {
-                    wizard.SelectPage("ImportFile");
+                    wizard.SelectPage("ImportFile" + importType);
                     Ui.Type(wizard.CurrentPage, "sync_attribute_ImportDocument", file);
                     Ui.Click(wizard, "mNext");
                     return true;
@@ -213,21 +213,26 @@ namespace ImportKit.Tests
             return wizard;
         }
 
-        [Fact]
-        public void SavedImportDataBecomesTheWizardsImportDocument()
+        [Theory]
+        [InlineData(ImportTypes.Word)]
+        [InlineData(ImportTypes.Frame)]
+        [InlineData(ImportTypes.Dita)]
+        [InlineData(ImportTypes.Excel)]
+        public void SavedImportDataBecomesTheWizardsImportDocument(string importType)
         {
             string file = Ui.Write(Ui.NewFolder(), "saved.flimp", "<CatapultImport />");
-            ExampleImportWizard wizard = NextWithSavedImportData(file, out string message);
+            ExampleImportWizard wizard = NextWithSavedImportData(importType, file, out string message);
             Assert.Null(message);
             Assert.IsType<ImportSelectSourceFilesDialogPage>(wizard.CurrentPage);
-            Assert.NotNull(((IWordImportDialog)wizard).ImportDocument);
+            Assert.Single(new object[] { ((IWordImportDialog)wizard).ImportDocument, ((IFrameImportDialog)wizard).ImportDocument,
+                ((IDitaImportDialog)wizard).ImportDocument, ((IExcelImportDialog)wizard).ImportDocument }, d => d != null);
         }
 
         [Fact]
         public void AFileThatIsntImportDataIsRefused()
         {
             string file = Ui.Write(Ui.NewFolder(), "other.flimp", "<Other />");
-            ExampleImportWizard wizard = NextWithSavedImportData(file, out string message);
+            ExampleImportWizard wizard = NextWithSavedImportData(ImportTypes.Word, file, out string message);
             Assert.Equal("Failed to load import document [other.flimp is not an import file.]", message);
             Assert.IsType<ImportSelectImportFileDialogPage>(wizard.CurrentPage);
             Assert.Null(((IWordImportDialog)wizard).ImportDocument);
