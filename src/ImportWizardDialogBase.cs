@@ -127,7 +127,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 		/// <summary>
 		/// Builds the new project inside TempFolder\Project\&lt;name&gt;, not at its final folder.
 		/// The importer later moves it to RealTargetFolder. Progress is reported over 6 steps, and
-		/// any failure is reported and leaves mWorkingProject as it was.
+		/// any failure is reported and leaves mWorkingProject null.
 		/// </summary>
 		protected void CreateProject()
 		{
@@ -159,6 +159,10 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 				pLanguageSkin = pl.ToString();
 			}
 			IUrl pPath = null;
+			// A project left from an earlier try is released, unless it is the editor's own.
+			if (mWorkingProject != null && mWorkingProject != CurrentProject)
+				mWorkingProject.Dispose();
+			mWorkingProject = null;
 			try
 			{
 				FileSystem fs = FileSystem.Shared;
@@ -255,11 +259,10 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 					{
 						string s = pProjectsStylesUrl.GetFileName();
 						// The "Modern" stylesheet is copied only for WebHelp2 targets, while
-						// "Styles" is always copied. Here pTarget is dereferenced without a null
-						// check, unlike the skin step above.
+						// "Styles" is always copied.
 						if (s == "Modern")
 						{
-							if (pTarget.IsWebHelp2)
+							if (pTarget != null && pTarget.IsWebHelp2)
 								fs.TryCopyFile(pProjectsStylesUrl, pProjectFolder.AddFolder(CatapultTopicFile.TypeFolder).AddFolder("Resources").AddFolder(CatapultCssFile.TypeFolder).AddFile(pProjectsStylesUrl.GetFileNameAndExtension()));
 						}
 						else if (s == "Styles")
@@ -272,14 +275,16 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			}
 			catch (Exception ex)
 			{
+				mWorkingProject?.Dispose();
+				mWorkingProject = null;
 				UA.Format(S.Get(80, "Failed to create new project: {0}"), ex.Message);
 				UA.ReportException();
 			}
 		}
 		/// <summary>
 		/// Opens an existing project file at folder\name. If the file is missing, it is first
-		/// created from the empty template. Errors are reported, not thrown, so mWorkingProject may
-		/// stay as it was.
+		/// created from the empty template. Errors are reported, not thrown, and leave mWorkingProject
+		/// null.
 		/// </summary>
 		protected void OpenProject(string name, string folder)
 		{
@@ -288,6 +293,9 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			ILocation pPLocation = new Url(pProject, UrlParseOptions.NotRooted, UriKind.RelativeOrAbsolute);
 			string pPUrlName = pPLocation.ToString();
 			IUrl pPath = null;
+			if (mWorkingProject != null && mWorkingProject != CurrentProject)
+				mWorkingProject.Dispose();
+			mWorkingProject = null;
 			try
 			{
 				FileSystem fs = FileSystem.Shared;
@@ -307,6 +315,8 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			}
 			catch (Exception ex)
 			{
+				mWorkingProject?.Dispose();
+				mWorkingProject = null;
 				UA.Format(S.Get(80, "Failed to create new project: {0}"), ex.Message);
 				UA.ReportException();
 			}
@@ -317,9 +327,9 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			string bind = RootDialog.PropertyBag.GetString("BindToSourceControl");
 			ImportEnterProjectInfoDialogPage infoPage = (ImportEnterProjectInfoDialogPage)FindPage(String.Format("ProjectInfo{0}", ImportType));
 
-			bool newProject = false;
-			// With no info page, newProject stays false and the target name and folder stay null.
-			// ImportAsync then treats the import as a new project anyway.
+			// With no info page the target name and folder stay null, and ImportAsync makes a new
+			// project.
+			bool newProject = true;
 			if (infoPage != null)
 				newProject = infoPage.ForNewProject || HasParentWizard();
 
@@ -396,8 +406,8 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 		}
 		/// <summary>
 		/// The provider type, database and root are read from the root wizard's property bag. A
-		/// failed login disposes the provider and leaves the project unbound. Progress is set to 7
-		/// steps, but only one step is ever added.
+		/// provider that can't be loaded, or a failed login, leaves the project unbound. Progress
+		/// is set to 7 steps, but only one step is ever added.
 		/// </summary>
 		public void BindToSourceControl()
 		{
@@ -412,10 +422,10 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			string id = Guid.NewGuid().ToString();
 			ISourceControlProvider pSourceControlProvider = TELTATRO.AppKit.Application.Shared.TryLoadSourceControlProvider(id, new Url(pSourceControlDatabase, UrlParseOptions.NotRooted, UriKind.RelativeOrAbsolute), pPath, mWorkingProject.BaseUrl, pSourceControlProviderType, this);
 
-			if (!pSourceControlProvider.LoginWithUI())
+			if (pSourceControlProvider == null || !pSourceControlProvider.LoginWithUI())
 			{
 				ec.LogException(S.Get(163, "Failed to connect to source control."));
-				pSourceControlProvider.Dispose();
+				pSourceControlProvider?.Dispose();
 			}
 			else
 			{
@@ -573,11 +583,17 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 
 			TELTATRO.AppKit.Editor caller = FindCallerEditor();
 			// DisableFileSystemEvents is a counter, so the caller editor ignores file churn made
-			// by the importer. If ImportAsync throws, the decrement is skipped and the count stays
-			// raised.
+			// by the importer, and counts down again even if ImportAsync throws.
 			if (caller != null) caller.DisableFileSystemEvents++;
-			bool success = await importerController.ImportAsync();
-			if (caller != null) caller.DisableFileSystemEvents--;
+			bool success;
+			try
+			{
+				success = await importerController.ImportAsync();
+			}
+			finally
+			{
+				if (caller != null) caller.DisableFileSystemEvents--;
+			}
 
 			// For a new project the importer reports where the final project file ended up. For an
 			// existing project the working project's own file is used.
@@ -622,6 +638,8 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 				}
 				else
 					OpenProject(targetName, targetFolder);
+				if (mWorkingProject == null)
+					return false;
 				importerController.DeleteOld = true;
 				importerController.TempTargetFolder = Url.GenerateTemporaryDirectory(mWorkingProject.TempFolder, "Project");
 				importerController.RealTargetFolder = mWorkingProject.BaseUrl;

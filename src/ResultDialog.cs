@@ -178,6 +178,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			if (mTable.SelectedRows.Count == 0)
 			{
 				mOriginalBrowser.WebBrowser.DocumentStream = GetEmptyPreviewStream();
+				mConvertedBrowser.WebBrowser.DocumentStream = GetEmptyPreviewStream();
 			}
 			else
 			{
@@ -237,6 +238,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 							mShowSource.Enabled = false;
 							mShowSource.Checked = false;
 							mOriginalBrowser.DisplayBrowser = !mShowSource.Checked;
+							mConvertedBrowser.DisplayBrowser = !mShowSource.Checked;
 						}
 					}
 				}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ImportExample;
@@ -144,6 +145,95 @@ namespace ImportKit.Tests
             Assert.Equal("OLD A", File.ReadAllText(Path.Combine(project, "Content", "a.htm")));
             Assert.Equal("NEW B", File.ReadAllText(Path.Combine(project, "Content", "b.htm")));
             Assert.Equal("NEW C", File.ReadAllText(Path.Combine(project, "Content", "c.htm")));
+        }
+
+        [Fact]
+        public void APrimaryTargetThatCantBeLoadedStillMakesTheProject()
+        {
+            string projects = Ui.NewFolder();
+            string source = Ui.Write(Ui.NewFolder(), "a.htm", "A");
+
+            Import(NewProject("Untargeted", projects, page => page.RootDialog.PropertyBag["attribute_PrimaryTarget"] = "Project/Targets/Missing.fltar"),
+                new[] { source }, null, false, Accept<ResultDialog>());
+
+            Assert.Empty(Ui.Messages);
+            Assert.Equal(new[] { "Styles.css" },
+                Directory.GetFiles(Path.Combine(projects, "Untargeted", "Content", "Resources", "Stylesheets")).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void AProjectThatCantBeOpenedOrMadeStopsTheImport()
+        {
+            string broken = Ui.NewFolder();
+            Ui.Write(broken, "Manual.flprj", "not a project");
+            string source = Ui.Write(Ui.NewFolder(), "a.htm", "A");
+            string projects = Ui.NewFolder();
+            Ui.Run(() =>
+            {
+                ExampleImportWizard wizard = new ExampleImportWizard(ImportTypes.Html);
+                // The failure is reported, and no import runs on a project left from before it.
+                Func<int, Func<bool>> stopsAfterReport = count => () =>
+                {
+                    if (Ui.Messages.Count < count) return false;
+                    Assert.StartsWith("Failed to create new project", Ui.Messages.Last());
+                    Assert.Null(Ui.Top<ImportProgressDialog>());
+                    Assert.Null(Ui.Top<ResultDialog>());
+                    return true;
+                };
+                Assert.Equal(DialogResult.Cancel, Ui.Drive(() => wizard.Run(null),
+                    () =>
+                    {
+                        Ui.Find<RadioButton>(wizard.CurrentPage, "mExistingProject").Checked = true;
+                        NewProject("Manual", broken.TrimEnd(Path.DirectorySeparatorChar))(wizard.CurrentPage);
+                        Ui.Click(wizard, "mNext");
+                        return true;
+                    },
+                    () => { FakeFileDialog.Answers.Enqueue(new[] { source }); Ui.Click(wizard.CurrentPage, "mPickSource"); Ui.Click(wizard, "mFinish"); return true; },
+                    stopsAfterReport(1),
+                    () => { Ui.Click(wizard, "mBack"); return true; },
+                    () =>
+                    {
+                        Ui.Find<RadioButton>(wizard.CurrentPage, "mNewProject").Checked = true;
+                        NewProject("Retry", projects)(wizard.CurrentPage);
+                        Ui.Click(wizard, "mFinish");
+                        return true;
+                    },
+                    Accept<ResultDialog>("mCancel"),
+                    () => { Ui.Type(wizard.CurrentPage, "sync_attribute_ProjectName", new string('N', 300)); Ui.Click(wizard, "mFinish"); return true; },
+                    stopsAfterReport(2),
+                    () => { Ui.Click(wizard, "mCancel"); return true; }));
+            });
+            Assert.Equal("not a project", File.ReadAllText(Path.Combine(broken, "Manual.flprj")));
+            Assert.False(Directory.Exists(Path.Combine(broken, "Content")));
+        }
+
+        /// <summary>An importer that fails with an error of its own.</summary>
+        class FailingImportWizard : ExampleImportWizard
+        {
+            public FailingImportWizard() : base(ImportTypes.Html) { }
+            public override TELTATRO.CommonInterfacesKit.IImporterController CreateImporterController(Control refc) { return new FailingController(); }
+        }
+
+        class FailingController : ExampleImportController
+        {
+            public FailingController() : base(ImportTypes.Html, null) { }
+            public override Task<bool> ImportAsync() { throw new IOException("The disk is full."); }
+        }
+
+        [Fact]
+        public void AnImporterThatThrowsLeavesTheEditorWatchingFiles()
+        {
+            string projects = Ui.NewFolder();
+            string source = Ui.Write(Ui.NewFolder(), "a.htm", "A");
+            Ui.Run(() =>
+            {
+                FailingImportWizard wizard = new FailingImportWizard();
+                Editor editor = TELTATRO.AppKit.Application.Shared.PrimaryEditor;
+                Assert.Equal(DialogResult.Cancel, Ui.Drive(() => wizard.Run(null),
+                    () => { NewProject("Failing", projects)(wizard.CurrentPage); Ui.Click(wizard, "mNext"); return true; },
+                    () => { FakeFileDialog.Answers.Enqueue(new[] { source }); Ui.Click(wizard.CurrentPage, "mPickSource"); Ui.Click(wizard, "mFinish"); return true; },
+                    () => { Assert.Equal(0, editor.DisableFileSystemEvents); Ui.Click(wizard, "mCancel"); return true; }));
+            });
         }
 
         [Fact]
