@@ -52,11 +52,11 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 
             // The help topic is chosen by exact import-type text. Any other type leaves
             // HelpSystemCSHID unchanged.
-            if (ImportType == "MS Word")
+            if (ImportType == ImportTypes.Word)
             {
                 HelpSystemCSHID = "Confirm_Overwrite_Documents_Dialog1";
             }
-            else if (ImportType == "FrameMaker")
+            else if (ImportType == ImportTypes.Frame)
             {
                 HelpSystemCSHID = "Confirm_Overwrite_Documents_Dialog2";
             }

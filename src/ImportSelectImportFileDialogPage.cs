@@ -37,18 +37,18 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
                     string ext = string.Empty;
                     // An import type other than these four leaves the registry name and extension
                     // empty.
-                    if (ImportType == "MS Word") {
+                    if (ImportType == ImportTypes.Word) {
                         registryName = "ImportMsWordWizardImportDoc";
-                        ext = "flimp";
-                    } else if (ImportType == "FrameMaker") {
+                        ext = ImportFileExtensions.Word;
+                    } else if (ImportType == ImportTypes.Frame) {
                         registryName = "ImportFrameWizardImportDoc";
-                        ext = "flimpfm";
-                    } else if (ImportType == "DITA") {
+                        ext = ImportFileExtensions.Frame;
+                    } else if (ImportType == ImportTypes.Dita) {
                         registryName = "ImportDitaWizardImportDoc";
-                        ext = "flimpdita";
-                    } else if (ImportType == "MS Excel") {
+                        ext = ImportFileExtensions.Dita;
+                    } else if (ImportType == ImportTypes.Excel) {
                         registryName = "ImportMsExcelWizardImportDoc";
-                        ext = "flimpxls";
+                        ext = ImportFileExtensions.Excel;
                     }
 
                     // The dialog restores and then stores its state under a registry name per
@@ -135,10 +135,10 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
             Url fileUrl = new Url(sFilePath, UrlParseOptions.KeepRelativeInOut, UriKind.RelativeOrAbsolute);
             CatapultImportFile importFile = null;
 
-            if (ImportType == "MS Word") importFile = new CatapultImportWordFile(null);
-            else if (ImportType == "FrameMaker") importFile = new CatapultImportFrameFile(null);
-            else if (ImportType == "DITA") importFile = new CatapultImportDitaFile(null);
-            else if (ImportType == "MS Excel") importFile = new CatapultImportExcelFile(null);
+            if (ImportType == ImportTypes.Word) importFile = new CatapultImportWordFile(null);
+            else if (ImportType == ImportTypes.Frame) importFile = new CatapultImportFrameFile(null);
+            else if (ImportType == ImportTypes.Dita) importFile = new CatapultImportDitaFile(null);
+            else if (ImportType == ImportTypes.Excel) importFile = new CatapultImportExcelFile(null);
             
             // The import type picks the file class; for any other type importFile stays null,
             // loading is skipped and validation passes once the file check succeeds.
@@ -154,13 +154,13 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
 
                 // The loaded file is given to the root dialog through the interface for its type,
                 // so RootDialog must implement the one that matches ImportType or the cast throws.
-                if (ImportType == "MS Word") {
+                if (ImportType == ImportTypes.Word) {
                     ((IWordImportDialog)RootDialog).ImportDocument = (CatapultImportWordFile)importFile;
-                } else if (ImportType == "FrameMaker") {
+                } else if (ImportType == ImportTypes.Frame) {
                     ((IFrameImportDialog)RootDialog).ImportDocument = (CatapultImportFrameFile)importFile;
-                } else if (ImportType == "DITA") {
+                } else if (ImportType == ImportTypes.Dita) {
                     ((IDitaImportDialog)RootDialog).ImportDocument = (CatapultImportDitaFile)importFile;
-                } else if (ImportType == "MS Excel") {
+                } else if (ImportType == ImportTypes.Excel) {
                     ((IExcelImportDialog)RootDialog).ImportDocument = (CatapultImportExcelFile)importFile;
                 }
             }

@@ -66,7 +66,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             }
             // The HTML warning lists every path in duplicatePathNames, one per line, after the two
             // explanatory paragraphs.
-            if(ImportType == "HTML" && duplicatePathNames.Count > 0)
+            if(ImportType == ImportTypes.Html && duplicatePathNames.Count > 0)
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder(S.Get(209, "The following files already exist in the project and cannot be imported.\n\n"));
                 sb.Append(S.Get(210, "If you wish to convert them to XML, select them in either the Content Explorer or the File List and right click and select 'Convert to XML...'\n\n"));
@@ -273,7 +273,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
                     }
                     // A DITA file with no registered open-with handler shows one failure message.
                     // The break then stops the remaining selected rows from being opened.
-                    if(!folder && ImportType == "DITA")
+                    if(!folder && ImportType == ImportTypes.Dita)
                     {
                         OpenWithCommandList openWithList = TELTATRO.CoreKit.Registry.GetOpenWithList(url, false);
                         if(openWithList.Count == 0)
@@ -312,23 +312,23 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
         {
             switch (ImportType)
             {
-                case "MS Word":
+                case ImportTypes.Word:
                     dlg.Filter = S.Get(140, "Microsoft Word Documents (*.doc;*.docx;*.rtf)|*.doc;*.docx;*.rtf");
                     break;
-                case "FrameMaker":
+                case ImportTypes.Frame:
                     dlg.Filter += S.Get(158, "FrameMaker Documents (*.book;*.fm;*.mif)|*.book;*.fm;*.mif");
                     dlg.Filter += S.Get(159, "|FrameMaker Books (*.book)|*.book");
                     dlg.Filter += S.Get(160, "|FrameMaker Chapters (*.fm)|*.fm");
                     break;
-                case "DITA":
+                case ImportTypes.Dita:
                     dlg.AddFilterExtensionList(S.Get(153, "DITA Files"), "ditamap;dita;xml");
                     dlg.AddFilterExtensionList(S.Get(154, "DITA Map Files"), "ditamap");
                     dlg.AddFilterExtensionList(S.Get(155, "DITA Topic Files"), "dita");
                     break;
-                case "HTML":
+                case ImportTypes.Html:
                     dlg.Filter = S.Get(166, "HTML Files (*.htm;*.html;*.xhtml)|*.htm;*.html;*.xhtml");
                     break;
-                case "MS Excel":
+                case ImportTypes.Excel:
                     dlg.Filter = S.Get(213, "Microsoft Excel Workbooks (*.xls;*.xlsx;*.csv)|*.xls;*.xlsx;*.csv");
                     break;
             }
@@ -424,7 +424,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
                 {
                     // Empty folder check for HTML... 
                     // files with html or xhtml extensions DON'T necessarily mean valid html conversion files so we'll test for empty folder here.
-                    if(ImportType == "HTML")
+                    if(ImportType == ImportTypes.Html)
                     {
                         UrlList theList = FileSystem.Shared.CollectFiles(url, Url.ExtensionListToPatternList(FileExtensions.Union(FileExtensions.HtmlFile, "xhtml")), 
                             FileTreeOperation.File, HiddenAttributeOperation.Exclude);
@@ -630,7 +630,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             base.OnDialogVisible(e);
             // Preview and Add Folder are offered only for HTML. Backups apply only when converting
             // project files, and source links only when not converting them.
-            bool showPreview = ImportType == "HTML";
+            bool showPreview = ImportType == ImportTypes.Html;
             mPreviewConversion.Visible = showPreview;
             mPickFolder.Visible = showPreview;
             sync_attribute_CreateBackups.Visible = showPreview && ConvertingProjectFiles;
@@ -816,7 +816,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             // Collect current source files list
             StringList theList = GetList( sync_attribute_SourceFiles );
             // Only DITA rejects an empty list here. Other types go on to their scan with no files.
-            if(ImportType == "DITA")
+            if(ImportType == ImportTypes.Dita)
             {
                 if(theList.Count == 0)
                 {
@@ -842,7 +842,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 
                 // HTML paths skip the existence and DITAMAP checks; missing HTML folders are
                 // already flagged in the Status column.
-                if(ImportType == "HTML") // If we are an HTML project, ignore the Url.Extension because we can have .xhtml files
+                if(ImportType == ImportTypes.Html) // If we are an HTML project, ignore the Url.Extension because we can have .xhtml files
                 {
                 }
                 else 
@@ -891,19 +891,19 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             Dialog whichDlg = WizardDialog == null ? this.RootDialog : WizardDialog;
             switch(ImportType)
             {
-                case "MS Word":
+                case ImportTypes.Word:
                     scanOK = ((IWordImportDialog)whichDlg).ScanSourceFiles();
                     break;
-                case "FrameMaker":
+                case ImportTypes.Frame:
                     scanOK = ((IFrameImportDialog)whichDlg).ScanSourceFiles();
                     break;
-                case "DITA":
+                case ImportTypes.Dita:
                     scanOK = ((IDitaImportDialog)whichDlg).ScanSourceFiles();
                     break;
-                case "HTML":
+                case ImportTypes.Html:
                     scanOK = ((IHtmlImportDialog)whichDlg).ScanSourceFiles();
                     break;
-                case "MS Excel":
+                case ImportTypes.Excel:
                     scanOK = ((IExcelImportDialog)whichDlg).ScanSourceFiles();
                     break;
             }
@@ -924,15 +924,15 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
         private string GetWizardSubTitle(string importType)
         {
             string title = string.Empty;
-            if(importType == "HTML")
+            if(importType == ImportTypes.Html)
                 title = S.Get(199, "Select HTML Files to import...");
-            else if(importType == "MS Word")
+            else if(importType == ImportTypes.Word)
                 title = S.Get(200, "Select MS Word Documents to import...");
-            else if(importType == "DITA")
+            else if(importType == ImportTypes.Dita)
                 title = S.Get(201, "Select DITA Documents to import...");
-            else if(importType == "FrameMaker")
+            else if(importType == ImportTypes.Frame)
                 title = S.Get(202, "Select FrameMaker Documents to import...");
-            else if (importType == "MS Excel")
+            else if (importType == ImportTypes.Excel)
                 title = S.Get(214, "Select MS Excel Workbooks to import...");
             return title;
         }
