@@ -332,7 +332,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             // disabled.
             if(mRunWithoutUI)            
             {
-                MakeFilesWritable1(folder);
+                MakeFilesWriteableWithoutUI(folder);
             }
             else
             {
@@ -343,7 +343,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
                     dlg.Text = S.Get(218, "Preparing files for deletion");
                     dlg.BackgroundJob += (object sender, EventArgs e) =>
                     {
-                        MakeFilesWritable1(folder); // this is a long process and will necesitate a background thread
+                        MakeFilesWriteableWithoutUI(folder); // this is a long process and will necesitate a background thread
                     };
                     // The dialog result is ignored, so a cancelled preparation still lets the
                     // caller go on to delete.
@@ -352,7 +352,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             }   
         }
 
-        private void MakeFilesWritable1(IUrl folder)
+        private void MakeFilesWriteableWithoutUI(IUrl folder)
         {
             // Both files and folders are collected, so folder attributes are reset as well.
             var folderItems = FileSystem.Shared.CollectFiles(folder, FileTreeOperation.FileAndFolder);

@@ -81,9 +81,8 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
 
             if (WizardDialog != null) {
                 WizardDialog.ParentWizard.WizardSubheading = S.Get(40, "Reuse Previous Import Data...");
-                // The next page comes from the wizard for the "ImportFile" key; the double cast
-                // lets WizardDialog convert to ImportWizardDialogBase.
-                WizardDialog.ParentWizard.SetNextPage(((ImportWizardDialogBase)(object)WizardDialog).GetNextPage("ImportFile"));
+                // The next page comes from the wizard for the "ImportFile" key.
+                WizardDialog.ParentWizard.SetNextPage(((ImportWizardDialogBase)WizardDialog).GetNextPage("ImportFile"));
             }
         }
 

@@ -522,32 +522,32 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             if( c == mPickSource )
             {
                 // Determine initial directory
-                using(IFileDialog FileDialog = AppComponentLoader.TryLoadFileDialog())
+                using(IFileDialog fileDialog = AppComponentLoader.TryLoadFileDialog())
                 {
-                    FileDialog.MultiSelect = true;
-                    FileDialog.CanSelectFolder = false;
-                    FileDialog.CheckFileExists = true;
+                    fileDialog.MultiSelect = true;
+                    fileDialog.CanSelectFolder = false;
+                    fileDialog.CheckFileExists = true;
                     string lastFolder = Registry.GetString( "SaveFileLastFolder", null );
                     if( lastFolder != null && FileSystem.Shared.DoesDirectoryExist( new Url( lastFolder )) )
-                        FileDialog.InitialDirectory = lastFolder;
-                    SetFileSelectTypes(FileDialog);
-                    DialogResult DialogResult = FileDialog.Run( this );
-                    if( DialogResult == DialogResult.OK )
+                        fileDialog.InitialDirectory = lastFolder;
+                    SetFileSelectTypes(fileDialog);
+                    DialogResult result = fileDialog.Run( this );
+                    if( result == DialogResult.OK )
                     {
                         UrlList selected = new UrlList();
                         // A selected folder is added as well as the multi-selected files.
-                        if( FileDialog.SelectedUrl != null && FileDialog.SelectedUrl.IsFolderPath )
-                            selected.Add( (Url)FileDialog.SelectedUrl );
-                        if( FileDialog.SelectedUrls != null )
-                            selected.AddRange( FileDialog.SelectedUrls );
+                        if( fileDialog.SelectedUrl != null && fileDialog.SelectedUrl.IsFolderPath )
+                            selected.Add( (Url)fileDialog.SelectedUrl );
+                        if( fileDialog.SelectedUrls != null )
+                            selected.AddRange( fileDialog.SelectedUrls );
                         // Update last directory str
                         string lastFolderStr;
                         // SelectedUrl is dereferenced here with no null check, so a dialog
                         // returning OK is expected to set it.
-                        if( FileDialog.SelectedUrl.IsFolderPath )
-                            lastFolderStr = FileDialog.SelectedUrl.ToFolderPath();
+                        if( fileDialog.SelectedUrl.IsFolderPath )
+                            lastFolderStr = fileDialog.SelectedUrl.ToFolderPath();
                         else
-                            lastFolderStr = new Url( FileDialog.FileName ).ToFolderPath();
+                            lastFolderStr = new Url( fileDialog.FileName ).ToFolderPath();
                         // The folder is remembered under "SaveFileLastFolder" so the next Add
                         // Files starts there. A stored folder that no longer exists is ignored.
                         Registry.Set( "SaveFileLastFolder", lastFolderStr );
@@ -720,13 +720,13 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             mIconIndex = sync_attribute_SourceFiles.Columns.Count;
             sync_attribute_SourceFiles.Columns.Add( imageCol );
 
-            DataGridViewTextBoxColumn taskCol = DataGridViewHelper.CreateStandardTextBoxColumn( "SourceFile"
+            DataGridViewTextBoxColumn sourceFileCol = DataGridViewHelper.CreateStandardTextBoxColumn( "SourceFile"
                 ,string.Format( S.Get(68, "{0} Files"), ImportType)                                    
                 ,true
                 ,150 );
             // The file column cannot shrink below its starting width of 150.
-            taskCol.MinimumWidth = taskCol.Width;
-            sync_attribute_SourceFiles.Columns.Add( taskCol );
+            sourceFileCol.MinimumWidth = sourceFileCol.Width;
+            sync_attribute_SourceFiles.Columns.Add( sourceFileCol );
             DataGridViewTextBoxColumn statusCol = DataGridViewHelper.CreateStandardTextBoxColumn( "Status"
                 ,S.Get(109, "Status")
                 ,true

@@ -380,7 +380,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 		/// </summary>
 		protected UrlList GetFiles(UrlList sourceUrls, HashSet<Url> sourceFolders = null)
 		{
-			UrlList pSourcFiles = new UrlList();
+			UrlList pSourceFiles = new UrlList();
 			foreach (Url pSourceUrl in sourceUrls)
 			{
 				if (pSourceUrl.IsFolderPath)
@@ -395,14 +395,14 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 							sourceFolders.Add(pSourceUrl);
 					}
 
-					pSourcFiles.AddRange(FileSystem.Shared.CollectFiles(pSourceUrl, Url.ExtensionListToPatternList(FileExtensions.Union(FileExtensions.HtmlFile, "xhtml")), FileTreeOperation.Recurse, HiddenAttributeOperation.NoHidden));
+					pSourceFiles.AddRange(FileSystem.Shared.CollectFiles(pSourceUrl, Url.ExtensionListToPatternList(FileExtensions.Union(FileExtensions.HtmlFile, "xhtml")), FileTreeOperation.Recurse, HiddenAttributeOperation.NoHidden));
 				}
 				else
 				{
-					pSourcFiles.AddUnique(pSourceUrl);
+					pSourceFiles.AddUnique(pSourceUrl);
 				}
 			}
-			return pSourcFiles;
+			return pSourceFiles;
 		}
 		/// <summary>
 		/// The provider type, database and root are read from the root wizard's property bag. A
