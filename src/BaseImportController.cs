@@ -347,7 +347,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
                     };
                     // The dialog result is ignored, so a cancelled preparation still lets the
                     // caller go on to delete.
-                    var result =  dlg.Run(RefControl);
+                    dlg.Run(RefControl);
                 }
             }   
         }

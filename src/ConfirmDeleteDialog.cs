@@ -97,7 +97,8 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
             {
                 mTable.CheckSelectedRows("Overwrite", false);
                 return true;
-            } return base.OnControlClicked(c);
+            }
+            return base.OnControlClicked(c);
         }
 
         protected override void OnDialogInit(EventArgs e)

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 using TELTATRO.AppKit;
 using TELTATRO.CoreKit;
@@ -116,7 +115,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit {
                     // Cancelling the folder picker still returns true, so the click counts as
                     // handled and Save Log stays enabled.
                     if (url == null) return true;
-                    logFileUrl = (url.AddFile(logFileName));
+                    logFileUrl = url.AddFile(logFileName);
 
                 } else {
                     logFileUrl = Importer.Project.ReportsFolder.AddFile(logFileName);

@@ -4,12 +4,8 @@ using TELTATRO.CommonInterfacesKit.SourceControl;
 using TELTATRO.CoreKit;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
-using System.Security.Cryptography.X509Certificates;
 
 namespace TELTATRO.CatapultImportUserInterfaceKit
 {
@@ -20,7 +16,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 	/// </summary>
 	public class ImportWizardDialogBase : TELTATRO.AppKit.WizardDialog
 	{
-		protected TELTATRO.CatapultProjectKit.CatapultProject mWorkingProject;
+		protected CatapultProject mWorkingProject;
 		private IUrl mNewProjectFileUrl = null;
 		private IUrl mPrimaryCss = null;
 		private IUrl mStartupUrl = null;
@@ -54,16 +50,16 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			set;
 		}
 
-		protected TELTATRO.CatapultProjectKit.CatapultProject CurrentProject
+		protected CatapultProject CurrentProject
 		{
-			get { return TELTATRO.AppKit.Application.Shared.PrimaryEditor.GetCurrentProject() as TELTATRO.CatapultProjectKit.CatapultProject; }
+			get { return TELTATRO.AppKit.Application.Shared.PrimaryEditor.GetCurrentProject() as CatapultProject; }
 		}
 
         public string ImportType { get; set; } = null;
 		public ImportWizardDialogBase()
 		{
 			ShowCheckBox.Visible = false;
-			FinishAction = null; ;
+			FinishAction = null;
 			MakeCancelButtonCancelButton();
 
 		}
@@ -221,11 +217,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 					UrlList pProjectTargetUrls = fs.CollectFiles(pProjectTargetFolder, "*.*", FileTreeOperation.NonRecursive, HiddenAttributeOperation.ShowHidden);
 					foreach (Url pTargetUrl in pProjectTargetUrls)
 					{
-						if (pTargetUrl.EqualsPlainNoCase(primaryTargetUrl))
-						{
-
-						}
-						else
+						if (!pTargetUrl.EqualsPlainNoCase(primaryTargetUrl))
 							fs.DeleteFile(pTargetUrl);
 					}
 				}

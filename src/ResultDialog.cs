@@ -4,7 +4,6 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 	using System.Collections.Generic;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using System.IO;
 	using TELTATRO.CoreKit;
 	using TELTATRO.AppKit;
 	using TELTATRO.CatapultProjectKit;
