@@ -155,10 +155,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 				pLanguageSkin = pl.ToString();
 			}
 			IUrl pPath = null;
-			// A project left from an earlier try is released, unless it is the editor's own.
-			if (mWorkingProject != null && mWorkingProject != CurrentProject)
-				mWorkingProject.Dispose();
-			mWorkingProject = null;
+			ReleaseWorkingProject();
 			try
 			{
 				FileSystem fs = FileSystem.Shared;
@@ -267,11 +264,20 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			}
 			catch (Exception ex)
 			{
-				mWorkingProject?.Dispose();
-				mWorkingProject = null;
+				ReleaseWorkingProject();
 				UA.Format(S.Get(80, "Failed to create new project: {0}"), ex.Message);
 				UA.ReportException();
 			}
+		}
+		/// <summary>
+		/// Disposes the working project, left from an earlier try or half made, unless it is the
+		/// editor's own, and sets it to null.
+		/// </summary>
+		private void ReleaseWorkingProject()
+		{
+			if (mWorkingProject != null && mWorkingProject != CurrentProject)
+				mWorkingProject.Dispose();
+			mWorkingProject = null;
 		}
 		/// <summary>
 		/// Opens an existing project file at folder\name. If the file is missing, it is first
@@ -285,9 +291,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			ILocation pPLocation = new Url(pProject, UrlParseOptions.NotRooted, UriKind.RelativeOrAbsolute);
 			string pPUrlName = pPLocation.ToString();
 			IUrl pPath = null;
-			if (mWorkingProject != null && mWorkingProject != CurrentProject)
-				mWorkingProject.Dispose();
-			mWorkingProject = null;
+			ReleaseWorkingProject();
 			try
 			{
 				FileSystem fs = FileSystem.Shared;
@@ -307,8 +311,7 @@ namespace TELTATRO.CatapultImportUserInterfaceKit
 			}
 			catch (Exception ex)
 			{
-				mWorkingProject?.Dispose();
-				mWorkingProject = null;
+				ReleaseWorkingProject();
 				UA.Format(S.Get(80, "Failed to create new project: {0}"), ex.Message);
 				UA.ReportException();
 			}
